@@ -27,7 +27,7 @@ public partial class StartController : MonoBehaviour
 
 		IEnumerator LoadCSV()
 		{
-				SM = ServerManager.Instance;
+				SM = ServerManager.instance;
 				while (!SM.isServerInited)
 						yield return new WaitForSeconds (0.1f);
 

@@ -1,0 +1,6 @@
+//tableItem.txtの列
+public enum ITEM_CSV {
+	ID,
+	NAME,
+	NUM,
+}
