@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 //タッチされたら (InputManager2のOnTouch) 名前で指定したオブジェクトにメッセージを送る
@@ -9,10 +8,6 @@ public class UtilTouchMessage : MonoBehaviour {
 	public string param = "";
 
 	void OnTouch () {
-		Button button = GetComponent<Button>();
-		if (button != null && !button.interactable) {
-			return;
-		}
 		GameObject obj = GameObject.Find(target);
 		if (!ExecuteEvents.Execute<IRecieverMessage>(obj, null, (recieveTarget, y) => recieveTarget.OnRecieve(callFuncName, gameObject, param))) {
 			//受け手がなければメソッドを直接呼ぶ (FreePopup)

@@ -132,6 +132,7 @@ namespace UnityEngine
 				return;
 			}
 			if (go.activeInHierarchy) Activated(go, false);
+			go.active = false;
 			foreach (Transform child in go.transform.children.ToList()) Kill(child.gameObject);
 			foreach (Component c in go.components) {
 				c.destroyed = true;
