@@ -44,7 +44,6 @@ public class DialogManager : MonoBehaviour, IRecieverMessage {
 	//ダイアログのボタンから
 	public void OnRecieve (string callFuncName, GameObject sender, string param) {
 		Destroy(dialog);
-		dialog = null;
 		callback(sender.name != "Bt_No");
 	}
 }

@@ -143,40 +143,23 @@ namespace UnityEngine
 			objects.Remove(go);
 		}
 
+		//子ごと複製してからAwake/OnEnableを呼ぶ
 		internal static GameObject Clone(GameObject original)
 		{
-			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = null;
-			Build(delegate {
-				copy = Copy(original, null, map);
-				//複製の中を指す参照は複製へ付け替える
-				foreach (Object c in map.Values.OfType<MonoBehaviour>()) {
-					for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
-						foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-							Object value = f.GetValue(c) as Object;
-							if (!ReferenceEquals(value, null) && map.ContainsKey(value)) f.SetValue(c, map[value]);
-						}
-					}
-				}
-			});
+			Build(delegate { copy = Copy(original, null); });
 			return copy;
 		}
 
-		static GameObject Copy(GameObject original, Transform parent, Dictionary<Object, Object> map)
+		static GameObject Copy(GameObject original, Transform parent)
 		{
 			GameObject go = new GameObject(parent == null ? original.name + "(Clone)" : original.name);
 			go.active = original.active;
 			go.transform.SetParent(parent);
 			go.transform.localPosition = original.transform.localPosition;
 			go.transform.localScale = original.transform.localScale;
-			map[original] = go;
-			map[original.transform] = go.transform;
-			foreach (Component c in original.components.Where(c => !(c is Transform))) {
-				Component copy = c.Copy();
-				map[c] = copy;
-				go.Attach(copy);
-			}
-			foreach (Transform child in original.transform.children) Copy(child.gameObject, go.transform, map);
+			foreach (Component c in original.components.Where(c => !(c is Transform))) go.Attach(c.Copy());
+			foreach (Transform child in original.transform.children) Copy(child.gameObject, go.transform);
 			return go;
 		}
 

@@ -81,7 +81,7 @@ namespace SylaRiaFramework
 		static float GetNum(string key)
 		{
 			float value = 0f;
-			if (num != null) num.TryGetValue(key, out value);
+			num.TryGetValue(key, out value);
 			return value;
 		}
 

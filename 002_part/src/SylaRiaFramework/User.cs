@@ -34,7 +34,6 @@ namespace SylaRiaFramework
 
 		public static void Save(bool isUpload)
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(Fields().ToDictionary(f => f.Name, f => f.GetValue(null))));
 		}
 
