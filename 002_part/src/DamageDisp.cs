@@ -8,7 +8,7 @@ public class DamageDisp : MonoBehaviour {
     // Use this for initialization
     void Start () {
         if(instance != null) {
-            Destroy(instance);
+            Destroy(this);
             return;
         }
         instance = this;

@@ -14,6 +14,7 @@ public class EffectGold : MonoBehaviour {
     void OnEnable() {
         timer = 2;
         speed = 0;
+        destroyTimer = 0;
 
         transform.localPosition = new Vector3(0,0,-5);
         firstForce = new Vector3(Random.Range(-5.0f, 5.0f), Random.Range(5.0f, 20.0f), 0f);

@@ -82,16 +82,16 @@ public class EnemyAnimation : MonoBehaviour {
 		}
 
 		//アニメーションの状態を確認して待ち状態にする
-		if (!animator.GetCurrentAnimatorStateInfo(0).shortNameHash.Equals(Animator.StringToHash("Base.end")) ||
-			!animator.GetCurrentAnimatorStateInfo(0).shortNameHash.Equals(Animator.StringToHash("Base.start")) ||
-			!animator.GetCurrentAnimatorStateInfo(0).shortNameHash.Equals(Animator.StringToHash("Base.tapAction"))) {
+		if (!animator.GetCurrentAnimatorStateInfo(0).fullPathHash.Equals(Animator.StringToHash("Base.end")) &&
+			!animator.GetCurrentAnimatorStateInfo(0).fullPathHash.Equals(Animator.StringToHash("Base.start")) &&
+			!animator.GetCurrentAnimatorStateInfo(0).fullPathHash.Equals(Animator.StringToHash("Base.tapAction"))) {
 
 			charaStatus = CharaStatus.wait;
 		}
 
 		//ステージクリア時
 		if (App.isClearAnim) {
-			if (!animator.GetCurrentAnimatorStateInfo(0).shortNameHash.Equals(Animator.StringToHash("Base.end"))) {
+			if (!animator.GetCurrentAnimatorStateInfo(0).fullPathHash.Equals(Animator.StringToHash("Base.end"))) {
 				animator.Play("Base.end");				//クリアアニメーション指定
 				charaStatus = CharaStatus.end;			//状態をendに変更
 			}
@@ -99,7 +99,7 @@ public class EnemyAnimation : MonoBehaviour {
 
 		//ステージクリア後
 		if(stagecount != App.enemyEncountCnt){
-			if( !animator.GetCurrentAnimatorStateInfo(0).shortNameHash.Equals(Animator.StringToHash("Base.start"))){
+			if( !animator.GetCurrentAnimatorStateInfo(0).fullPathHash.Equals(Animator.StringToHash("Base.start"))){
 				animator.Play("Base.start");			//遷移時アニメーション指定
 				charaStatus = CharaStatus.start;		//状態をStartに変更
 			}
@@ -107,7 +107,7 @@ public class EnemyAnimation : MonoBehaviour {
 
 		//ステージクリア後のタップ
 		if(tapcount != App.tapCnt && charaStatus == CharaStatus.wait){
-			if( !animator.GetCurrentAnimatorStateInfo(0).shortNameHash.Equals(Animator.StringToHash("Base.tapAction"))){
+			if( !animator.GetCurrentAnimatorStateInfo(0).fullPathHash.Equals(Animator.StringToHash("Base.tapAction"))){
 				animator.Play("Base.tapAction");		//タップ時アニメーション指定
 				charaStatus = CharaStatus.tapAction;	//状態をTappingに変更
 			}

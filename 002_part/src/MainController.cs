@@ -144,7 +144,10 @@ public class MainController : MonoBehaviour, IRecieverMessage
 
         // tap_interstitial_cnt
         int tapIntervalCnt = 0;
-        int.TryParse(Server.GetBind("tap_interstitial_cnt"), out tapIntervalCnt);
+        if (!int.TryParse(Server.GetBind("tap_interstitial_cnt"), out tapIntervalCnt))
+        {
+            tapIntervalCnt = 5;
+        }
         tapInterstitialCnt++;
         if (tapInterstitialCnt >= tapIntervalCnt)
         {
@@ -293,7 +296,10 @@ public class MainController : MonoBehaviour, IRecieverMessage
                 break;
             case "PartyView":
                 // trans_interstitial_cnt
-                int.TryParse(Server.GetBind("trans_interstitial_cnt"), out tapIntervalCnt);
+                if (!int.TryParse(Server.GetBind("trans_interstitial_cnt"), out tapIntervalCnt))
+                {
+                    tapIntervalCnt = 5;
+                }
                 if (adCounterOnFooterButton >= tapIntervalCnt)
                 {
                     if (AdManager.ins != null)
@@ -320,7 +326,10 @@ public class MainController : MonoBehaviour, IRecieverMessage
                 break;
             case "ItemView":
                 // trans_interstitial_cnt
-                int.TryParse(Server.GetBind("trans_interstitial_cnt"), out tapIntervalCnt);
+                if (!int.TryParse(Server.GetBind("trans_interstitial_cnt"), out tapIntervalCnt))
+                {
+                    tapIntervalCnt = 5;
+                }
                 if (adCounterOnFooterButton >= tapIntervalCnt)
                 {
                     if (AdManager.ins != null)
@@ -347,7 +356,10 @@ public class MainController : MonoBehaviour, IRecieverMessage
                 break;
             case "StatusView":
                 // trans_interstitial_cnt
-                int.TryParse(Server.GetBind("trans_interstitial_cnt"), out tapIntervalCnt);
+                if (!int.TryParse(Server.GetBind("trans_interstitial_cnt"), out tapIntervalCnt))
+                {
+                    tapIntervalCnt = 5;
+                }
                 if (adCounterOnFooterButton >= tapIntervalCnt)
                 {
                     if (AdManager.ins != null)

@@ -87,7 +87,7 @@ public class MainView : MonoBehaviour, IRecieverMessage {
 
 
 		if(uiImageEnemy != null && uiImageEnemy.sprite != null){
-			uiImageEnemy.color = new Color(1, 1, 1, 0);
+			uiImageEnemy.color = new Color(1, 1, 1, 1);
 		}
 
 		if (SylaRiaFramework.App.isClearAnim) {

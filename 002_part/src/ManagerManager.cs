@@ -16,6 +16,8 @@ public class ManagerManager : MonoBehaviour {
 
 	void Awake () {
 		if (instance != null) {
+			//子のマネージャが起きて instance を書き換えないように止めてから破棄する
+			this.gameObject.SetActive(false);
 			Destroy(this.gameObject);
 			return;
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.IO;
 
 //ダウンロードした音 (se/, bgm/) を鳴らす
@@ -20,7 +21,13 @@ public class SoundManager : MonoBehaviour {
 		if (isStop) {
 			source.Stop();
 		}
+		StartCoroutine(Load(file, isLoop));
+	}
+
+	//読み終わってから鳴らす
+	private IEnumerator Load (string file, bool isLoop) {
 		using (WWW www = new WWW("file://" + file)) {
+			yield return www;
 			source.clip = www.GetAudioClip(false);
 		}
 		source.loop = isLoop;

@@ -59,6 +59,7 @@ public partial class StartController : MonoBehaviour
 						yield return www;
 						if (www.error != null) {
 								Debug.LogError ("in_game_const読み込み失敗");
+								text = string.Empty;
 						} else {
 								text = www.text;
 						}
@@ -69,6 +70,7 @@ public partial class StartController : MonoBehaviour
 						yield return www;
 						if (www.error != null) {
 								Debug.LogError ("tableItem読み込み失敗");
+								text = string.Empty;
 						} else {
 								text = www.text;
 						}
@@ -79,6 +81,7 @@ public partial class StartController : MonoBehaviour
 						yield return www;
 						if (www.error != null) {
 								Debug.LogError ("tableProd読み込み失敗");
+								text = string.Empty;
 						} else {
 								text = www.text;
 						}
@@ -90,6 +93,7 @@ public partial class StartController : MonoBehaviour
 						yield return www;
 						if (www.error != null) {
 								Debug.LogError ("tableFloor読み込み失敗");
+								text = string.Empty;
 						} else {
 								text = www.text;
 						}

@@ -40,8 +40,9 @@ public class ThrowSimulation : MonoBehaviour {
 				// Move projectile to the position of throwing object + add some offset if needed.
 				Projectile.localPosition = myTransform.localPosition + new Vector3 (0, 0, 0);
 			
-				// Calculate distance to target
-				float target_Distance = Vector3.Distance (Projectile.localPosition, Target.localPosition);
+				// Calculate distance to target along x (the height difference is spread over the flight)
+				Vector3 target_Offset = Target.localPosition - Projectile.localPosition;
+				float target_Distance = Mathf.Abs (target_Offset.x);
 
 				// Calculate the velocity needed to throw the object to the target at specified angle.
 				float projectile_Velocity = target_Distance / (Mathf.Sin (2 * firingAngle * Mathf.Deg2Rad) / gravity);
@@ -56,7 +57,7 @@ public class ThrowSimulation : MonoBehaviour {
 				float elapse_time = 0;
 			
 				while (elapse_time < flightDuration) {
-						Projectile.localPosition += new Vector3 (Vx * Time.deltaTime, (Vy - (gravity * elapse_time)) * Time.deltaTime, 0);
+						Projectile.localPosition += new Vector3 (Mathf.Sign (target_Offset.x) * Vx * Time.deltaTime, (Vy - (gravity * elapse_time) + target_Offset.y / flightDuration) * Time.deltaTime, 0);
 			
 						elapse_time += Time.deltaTime;
 			

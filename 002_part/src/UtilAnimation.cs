@@ -56,7 +56,7 @@ public class UtilAnimation : MonoBehaviour {
             }
         } else {
             animTimer += Time.deltaTime;
-            if (animTimer >= changeIntervalTime) {
+            if (animTimer >= changeIntervalTime || fadeinTimer > 0f || fadeoutTimer > 0f) {
                 animTimer = 0f;
                 ParseImgCommand();
             }

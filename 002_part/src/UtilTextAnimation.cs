@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 /// <summary>
 /// Util text animation.
 /// </summary> 
-[RequireComponent(typeof(Image))]
+[RequireComponent(typeof(Text))]
 public class UtilTextAnimation : MonoBehaviour
 {
 	public bool isLoop = false;
@@ -80,7 +80,7 @@ public class UtilTextAnimation : MonoBehaviour
 		else
 		{
 			animTimer += Time.deltaTime;
-			if (animTimer >= changeIntervalTime)
+			if (animTimer >= changeIntervalTime || fadeinTimer > 0f || fadeoutTimer > 0f)
 			{
 				animTimer = 0f;
 				ParseImgCommand();

@@ -22,6 +22,14 @@ public class JobTests : GameTest
 		Assert.Equal("30", Server.GetBind("boss_timer"));
 		Assert.False(Active("StartBehaviour"));
 		Assert.True(Find<TitleView>("TitleView").uiImage_Tap.enabled);
+
+		//the start scene again: its copy of the managers stays asleep, the kept ones and the unsaved data stay in use
+		User.chip = 7;
+		Application.LoadLevel("Start");
+		Run("wait 1");
+		Assert.True(ManagerManager.instance.isInitedAllManager);
+		Assert.True(Active("TitleView"));
+		Assert.Equal(7, User.chip);
 	}
 
 	[Fact]
@@ -105,6 +113,7 @@ public class JobTests : GameTest
 		Assert.Equal("25/100", TextOf("Text_HP"));
 		Assert.Equal("1/5F", TextOf("Text_Floor"));
 		Assert.False(Active("Root_5"));
+		Assert.Equal(1f, Find<Image>("Img_Enemy").color.a);
 
 		App.enemyEvo = 1;
 		App.friendHP = 12.34;
@@ -301,6 +310,19 @@ public class JobTests : GameTest
 		Assert.Equal(new Vector3(100, -20, 0), label.transform.localPosition);
 		Run("wait 0.5");
 		Assert.True(label == null);
+
+		//a fade runs every frame for its own time, whatever the interval
+		Image fadeImage = new GameObject("Img_Fade").AddComponent<Image>();
+		UtilAnimation imageFade = fadeImage.gameObject.AddComponent<UtilAnimation>();
+		imageFade.command = new[] { "interval,0.25", "fadeout,0.5" };
+		imageFade.isAnimating = true;
+		Text fadeText = new GameObject("Text_Fade").AddComponent<Text>();
+		UtilTextAnimation textFade = fadeText.gameObject.AddComponent<UtilTextAnimation>();
+		textFade.command = new[] { "interval,0.25", "fadeout,0.5" };
+		textFade.isAnimating = true;
+		Run("wait 0.5");
+		Assert.InRange(fadeImage.color.a, 0.3f, 0.7f);
+		Assert.InRange(fadeText.color.a, 0.3f, 0.7f);
 	}
 
 	[Fact]
@@ -345,5 +367,16 @@ public class JobTests : GameTest
 		Run("wait 6");
 		Assert.False(gold.gameObject.activeSelf);
 		Assert.InRange(Vector2.Distance(gold.transform.localPosition, gold.GoalPos), 0, 200);
+
+		//a throw lands on its target, to the left and higher too
+		Transform target = GameObject.Find("Throw_Target").transform;
+		target.localPosition = new Vector3(-120, 60, 0);
+		Find<ThrowSimulation>("Effect_Throw").isSim = true;
+		Run("wait 6");
+		Assert.InRange(Vector2.Distance(GameObject.Find("Img_Throw").transform.localPosition, target.localPosition), 0, 2);
+
+		//a tap does not cut the next enemy's start animation short
+		Run("tap Bt_NextStage", "tap Bt_Bg");
+		Assert.True(Find<Animator>("Img_Enemy").GetCurrentAnimatorStateInfo(0).IsName("Base.start"));
 	}
 }

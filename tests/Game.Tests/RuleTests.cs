@@ -99,7 +99,7 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void MissingServerFilesAreLoggedAndTheStartGoesOnWithoutZipsButWaitsForTheBinds()
+	public void MissingServerFilesAreLoggedAndTheStartGoesOnWithoutZipsButNotWithoutBindsOrTables()
 	{
 		Start(ServerCopy(dir => {
 			File.Delete(Path.Combine(dir, "stage.zip"));
@@ -116,6 +116,13 @@ public class RuleTests : GameTest
 		Run("wait 1");
 		Assert.Contains("Error: bind", log.ToString());
 		Assert.True(Active("StartBehaviour"));
+
+		//a table that fails is not filled from the file read before it
+		Start(ServerCopy(dir => File.Delete(Path.Combine(dir, "en/tableFloor.txt"))));
+		ToGameMain();
+		Assert.Contains("Error: tableFloor読み込み失敗", log.ToString());
+		Assert.Null(App.stagedata);
+		Assert.False(Active("Canvas"));
 	}
 
 	[Fact]
@@ -141,6 +148,16 @@ public class RuleTests : GameTest
 		Assert.Equal(2, Logged("ShowInterstitial floor_inter"));
 		Assert.Equal(0, PlayerPrefs.GetInt("floor_cnt_0"));
 		Assert.Equal(1, Logged("ShowInterstitial destroy_inter"));
+
+		//a count missing from the binds keeps its default, not an ad every time
+		Start(ServerCopy(dir => {
+			string bind = Path.Combine(dir, "bind.txt");
+			File.WriteAllLines(bind, File.ReadAllLines(bind).Where(l => !l.StartsWith("tap_interstitial_cnt") && !l.StartsWith("trans_interstitial_cnt")));
+		}));
+		ToGameMain();
+		Run("tap Bt_Bg", "tap Bt_Party", "tap Bt_Party");
+		Assert.Equal(1, Logged("ShowInterstitial tap_inter"));
+		Assert.Equal(1, Logged("ShowInterstitial trans_inter"));
 	}
 
 	[Fact]
