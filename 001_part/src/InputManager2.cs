@@ -29,17 +29,17 @@ public class InputManager2 : MonoBehaviour {
 			for(int i = 0; i < hit.Length; i++){
 				if (hit[i]) {
 					if (this.obj != null) {
-						if (this.obj.transform.position.z <= hit[i].transform.localPosition.z) {
+						if (this.obj.transform.position.z <= hit[i].transform.position.z) {
 							continue;
 						}
 					}
 					this.obj = hit[i].collider.gameObject;
+				}
+			}
 
-					if (this.obj) {
-						if (this.OnButtonDown != null) {
-							this.OnButtonDown(this.obj);
-						}
-					}
+			if (this.obj) {
+				if (this.OnButtonDown != null) {
+					this.OnButtonDown(this.obj);
 				}
 			}
 		}

@@ -97,6 +97,16 @@ public class JobTests : GameTest
 		Assert.Equal("-10", number.GetComponent<Text>().text);
 		Assert.Equal("DamageDisp", number.transform.parent.name);
 		Assert.Equal("Effect_Tap", Assert.Single(UnityEngine.Object.FindObjectsOfType<TapEffectRandom>()).transform.parent.name);
+
+		//a press over two colliders goes down once, on the front one
+		GameObject front = new GameObject("Front");
+		front.transform.localPosition = new Vector3(0, 0, -2);
+		front.AddComponent<BoxCollider2D>().size = new Vector2(50f, 50f);
+		List<GameObject> downs = new List<GameObject>();
+		InputManager2.instance.OnButtonDown = obj => downs.Add(obj);
+		Run("tap Bt_Bg");
+		Assert.Equal(new[] { front }, downs);
+		Assert.Equal(90, App.enemyHP);
 	}
 
 	[Fact]
