@@ -154,12 +154,12 @@ public class EnemyAnimation : MonoBehaviour {
             break;
         }
 
-        Vector3 pos = img.transform.localScale;				//現在のスケールを取得
+        Vector3 scale = img.transform.localScale;				//現在のスケールを取得
         if (reverseFlag) {									//反転させるなら
-            pos.x = -charaScale_x;							//xを-にして反転
+            scale.x = -charaScale_x;							//xを-にして反転
         } else {
-            pos.x = charaScale_x;							//xを+にして反転を戻す
+            scale.x = charaScale_x;							//xを+にして反転を戻す
         }
-        img.transform.localScale = pos;						//キャラクターに反映
+        img.transform.localScale = scale;						//キャラクターに反映
     }
 }

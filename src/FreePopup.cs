@@ -103,8 +103,8 @@ public class FreePopup : MonoBehaviour
 
         detail.text = App.GetLang("free_popup_detail");
 
-        GameObject freeButtons = ComponentExtensions.FindDeep(this.transform, "Row", false);
-        FreeButtons = freeButtons.GetComponent<UtilPrefabPool>().pools;
+        GameObject row = ComponentExtensions.FindDeep(this.transform, "Row", false);
+        FreeButtons = row.GetComponent<UtilPrefabPool>().pools;
         for (int i=0; i<FreeButtons.Length; i++)
         {
             Text label = FreeButtons[i].FindDeep("Text", false).GetComponent<Text>();

@@ -123,21 +123,21 @@ public class FreeView : MonoBehaviour, IRecieverMessage  {
 
 		wallOrders = wall_order.Split(new string[] { "|" }, System.StringSplitOptions.RemoveEmptyEntries);
 
-		int index = wallOrders.Length;
+		int count = wallOrders.Length;
 
-		if (index >= 1) {
+		if (count >= 1) {
 			Free1.SetActive(true);
 		}
-		if (index >= 2) {
+		if (count >= 2) {
 			Free2.SetActive(true);
 		}
-		if (index >= 3) {
+		if (count >= 3) {
 			Free3.SetActive(true);
 		}
-		if (index >= 4) {
+		if (count >= 4) {
 			Free4.SetActive(true);
 		}
-		if (index >= 5) {
+		if (count >= 5) {
 			Free5.SetActive(true);
 		}
 	}

@@ -10,8 +10,8 @@ public class IABView : MonoBehaviour, IRecieverMessage  {
 
 	//UI取得
 	private Text uiText_Title;
-	private string[] wallOrders;
-	private string wall_order;
+	private string[] buttonNames;
+	private string iab_button_name;
 
 	public void OnRecieve(string callFuncName, GameObject sender, string param) {
 
@@ -38,36 +38,36 @@ public class IABView : MonoBehaviour, IRecieverMessage  {
 		Buy2.SetActive(false);
 		Buy3.SetActive(false);
 		
-		wall_order = SylaRiaFramework.Server.GetBind("iab_button_name");
-		if (wall_order == string.Empty) {
+		iab_button_name = SylaRiaFramework.Server.GetBind("iab_button_name");
+		if (iab_button_name == string.Empty) {
 			return;
 		}
 
-		wallOrders = wall_order.Split(new string[] { "|" }, System.StringSplitOptions.RemoveEmptyEntries);
-		int index = wallOrders.Length;
+		buttonNames = iab_button_name.Split(new string[] { "|" }, System.StringSplitOptions.RemoveEmptyEntries);
+		int count = buttonNames.Length;
 
-		if (index == 1) {
+		if (count == 1) {
 			Buy1.SetActive(true);
-			Buy1.FindDeep ("Text").GetComponent<Text> ().text = wallOrders [0];
+			Buy1.FindDeep ("Text").GetComponent<Text> ().text = buttonNames [0];
 			Buy2.SetActive(false);
 			Buy3.SetActive(false);
 		}
 
-		if (index == 2) {
+		if (count == 2) {
 			Buy1.SetActive(true);
-			Buy1.FindDeep ("Text").GetComponent<Text> ().text = wallOrders [0];
+			Buy1.FindDeep ("Text").GetComponent<Text> ().text = buttonNames [0];
 			Buy2.SetActive(true);
-			Buy2.FindDeep ("Text").GetComponent<Text> ().text = wallOrders [1];
+			Buy2.FindDeep ("Text").GetComponent<Text> ().text = buttonNames [1];
 			Buy3.SetActive(false);
 		}
 
-		if (index == 3) {
+		if (count == 3) {
 			Buy1.SetActive(true);
-			Buy1.FindDeep ("Text").GetComponent<Text> ().text = wallOrders [0];
+			Buy1.FindDeep ("Text").GetComponent<Text> ().text = buttonNames [0];
 			Buy2.SetActive(true);
-			Buy2.FindDeep ("Text").GetComponent<Text> ().text = wallOrders [1];
+			Buy2.FindDeep ("Text").GetComponent<Text> ().text = buttonNames [1];
 			Buy3.SetActive(true);
-			Buy3.FindDeep ("Text").GetComponent<Text> ().text = wallOrders [2];
+			Buy3.FindDeep ("Text").GetComponent<Text> ().text = buttonNames [2];
 		}
 
 	}

@@ -39,7 +39,7 @@ public class ItemObjectSystem : MonoBehaviour {
 		//アイテムがアクティブかどうかを監視する
 		//セットしたアイテム数分回す forにしないと今の自分がわからない為
 		for(int i =0; i< itemActiveList.Count; i++) {
-			bool setTarget = itemActiveList[i];
+			bool wasActive = itemActiveList[i];
 			//対応する味方キャラを所持していれば
 			if(App.charaNum[itemNumList[i] - 1 ]> 0){
 				itemActiveList[i] = true;
@@ -48,7 +48,7 @@ public class ItemObjectSystem : MonoBehaviour {
 			}
 
 			//前のアクティビティフラグと今のフラグが変わったか、初期化されていない場合対象のアイテムを変更
-			if(setTarget != itemActiveList[i] || init){
+			if(wasActive != itemActiveList[i] || init){
 				itemList[i].SetActive(itemActiveList[i]);
 			}
 		}

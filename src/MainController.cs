@@ -183,8 +183,8 @@ public class MainController : MonoBehaviour, IRecieverMessage
                 if ((1 / Time.deltaTime) >= 25)
                 {
                     SoundManager.instance.Play("se/touch.wav");
-                    Vector3 syncoVec = Img_Enemy.GetComponent<Image>().sprite.bounds.center;
-                    Vector3 enVec = Img_Enemy.transform.position + new Vector3(-syncoVec.x,  syncoVec.y) + new Vector3(60f,  90f,  0f);
+                    Vector3 centerVec = Img_Enemy.GetComponent<Image>().sprite.bounds.center;
+                    Vector3 enVec = Img_Enemy.transform.position + new Vector3(-centerVec.x,  centerVec.y) + new Vector3(60f,  90f,  0f);
                     DamageDisp.instance.Init("+" + App.FormatDoubleUnit(App.touchPower), new Vector3(UnityEngine.Random.Range(enVec.x - 100, enVec.x + 100), UnityEngine.Random.Range(enVec.y - 100, enVec.y + 100),  - 6   ));
                     float tishibukiPer = 10.0f; // 10%
                     if (tishibukiPer > UnityEngine.Random.Range(0f, 100f) && null == GameObject.Find("Canvas/MainView/Effect_Tishibuki/Img_Tishibuki(Clone)"))
@@ -211,8 +211,8 @@ public class MainController : MonoBehaviour, IRecieverMessage
                 if ((1 / Time.deltaTime) >= 25)
                 {
                     SoundManager.instance.Play("se/touch.wav");
-                    Vector3 syncoVec = Img_Enemy.GetComponent<Image>().sprite.bounds.center;
-                    Vector3 enVec = Img_Enemy.transform.position + new Vector3(-syncoVec.x, syncoVec.y) + new Vector3(60f, 90f, 0f);
+                    Vector3 centerVec = Img_Enemy.GetComponent<Image>().sprite.bounds.center;
+                    Vector3 enVec = Img_Enemy.transform.position + new Vector3(-centerVec.x, centerVec.y) + new Vector3(60f, 90f, 0f);
                     DamageDisp.instance.Init("-" + App.FormatDoubleUnit(App.touchPower), new Vector3(UnityEngine.Random.Range(enVec.x - 100, enVec.x + 100), UnityEngine.Random.Range(enVec.y - 100, enVec.y + 100), -6));
                     float tishibukiPer = 4.0f; // 4%
                     if (tishibukiPer > UnityEngine.Random.Range(0f, 100f) && null == GameObject.Find("Canvas/MainView/Effect_Tishibuki/Img_Tishibuki(Clone)"))
@@ -256,7 +256,7 @@ public class MainController : MonoBehaviour, IRecieverMessage
             View[view_name].SetActive(false);
         }
 
-        int tapIntervalCnt = 5;
+        int transIntervalCnt = 5;
 
         switch (param)
         {
@@ -296,11 +296,11 @@ public class MainController : MonoBehaviour, IRecieverMessage
                 break;
             case "PartyView":
                 // trans_interstitial_cnt
-                if (!int.TryParse(Server.GetBind("trans_interstitial_cnt"), out tapIntervalCnt))
+                if (!int.TryParse(Server.GetBind("trans_interstitial_cnt"), out transIntervalCnt))
                 {
-                    tapIntervalCnt = 5;
+                    transIntervalCnt = 5;
                 }
-                if (adCounterOnFooterButton >= tapIntervalCnt)
+                if (adCounterOnFooterButton >= transIntervalCnt)
                 {
                     if (AdManager.ins != null)
                     {
@@ -326,11 +326,11 @@ public class MainController : MonoBehaviour, IRecieverMessage
                 break;
             case "ItemView":
                 // trans_interstitial_cnt
-                if (!int.TryParse(Server.GetBind("trans_interstitial_cnt"), out tapIntervalCnt))
+                if (!int.TryParse(Server.GetBind("trans_interstitial_cnt"), out transIntervalCnt))
                 {
-                    tapIntervalCnt = 5;
+                    transIntervalCnt = 5;
                 }
-                if (adCounterOnFooterButton >= tapIntervalCnt)
+                if (adCounterOnFooterButton >= transIntervalCnt)
                 {
                     if (AdManager.ins != null)
                     {
@@ -356,11 +356,11 @@ public class MainController : MonoBehaviour, IRecieverMessage
                 break;
             case "StatusView":
                 // trans_interstitial_cnt
-                if (!int.TryParse(Server.GetBind("trans_interstitial_cnt"), out tapIntervalCnt))
+                if (!int.TryParse(Server.GetBind("trans_interstitial_cnt"), out transIntervalCnt))
                 {
-                    tapIntervalCnt = 5;
+                    transIntervalCnt = 5;
                 }
-                if (adCounterOnFooterButton >= tapIntervalCnt)
+                if (adCounterOnFooterButton >= transIntervalCnt)
                 {
                     if (AdManager.ins != null)
                     {

@@ -188,25 +188,25 @@ public class MainView : MonoBehaviour, IRecieverMessage {
 		Debug.Log("App.loopcnt" + SylaRiaFramework.App.loopcnt);
 		Debug.Log("App.stagedata.GetLength (0)" + SylaRiaFramework.App.stagedata.GetLength(0));	       
 				
-        string[] anim01 = new string[]{"interval,0.5",
+        string[] animNormal = new string[]{"interval,0.5",
 															"sprite," + imagepath + "_1_0",
 															"sprite," + imagepath + "_1_1"};
 		
-		string[] anim02 = new string[]{"interval,0.2",
+		string[] animDamage = new string[]{"interval,0.2",
 			"sprite," + imagepath + "_3_0",
 			"sprite," + imagepath + "_3_1",
 			"change,Normal"};
 		
-		string[] anim03 = new string[]{"interval,0.15",
+		string[] animDestroy = new string[]{"interval,0.15",
 			"sprite," + imagepath + "_2_0",
 			"sprite," + imagepath + "_2_1",
 			"sprite," + imagepath + "_2_2",
 			"sprite," + imagepath + "_2_3",
 					 						"change,Normal"};
 		
-		Img_Enemy_Anim["Normal"].command = anim01;
-		Img_Enemy_Anim["Damage"].command = anim02;
-		Img_Enemy_Anim["Destroy"].command = anim03;
+		Img_Enemy_Anim["Normal"].command = animNormal;
+		Img_Enemy_Anim["Damage"].command = animDamage;
+		Img_Enemy_Anim["Destroy"].command = animDestroy;
 		Img_Enemy_Anim["Normal"].isAnimating = true;
 		Img_Enemy_Anim["Damage"].isAnimating = false;
 		Img_Enemy_Anim["Destroy"].isAnimating = false;

@@ -113,10 +113,10 @@ public partial class StartController : MonoBehaviour
 			if(strData.Length < 2) continue;
 			if(App.num.ContainsKey(strData[0])) continue;
 	
-			float key = 0f;
-			float.TryParse(strData[1], out key);
+			float value = 0f;
+			float.TryParse(strData[1], out value);
 
-			App.num.Add(strData[0], key);
+			App.num.Add(strData[0], value);
 		}
 	}
 

@@ -23,7 +23,7 @@ public class UtilTextAnimation : MonoBehaviour
 	/// none,t    コマンド停止
 	/// </summary>
 	public string[] command;
-	Text uiimage;
+	Text uiText;
 
 	float changeIntervalTime = 0f;
 	float animTimer = 0f;
@@ -45,7 +45,7 @@ public class UtilTextAnimation : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		uiimage = GetComponent<Text>();
+		uiText = GetComponent<Text>();
 	}
 
 
@@ -83,7 +83,7 @@ public class UtilTextAnimation : MonoBehaviour
 			if (animTimer >= changeIntervalTime || fadeinTimer > 0f || fadeoutTimer > 0f)
 			{
 				animTimer = 0f;
-				ParseImgCommand();
+				ParseTextCommand();
 			}
 		}
 
@@ -110,18 +110,18 @@ public class UtilTextAnimation : MonoBehaviour
 	/// <summary>
 	/// プロパティの変更コマンド
 	/// </summary>
-	private void ParseImgCommand()
+	private void ParseTextCommand()
 	{
 		if (fadeoutTimer > 0f)
 		{
 			fadeoutTimer -= Time.deltaTime;
-			uiimage.color = new Color(1f, 1f, 1f, fadeoutTimer / fadeoutTime);
+			uiText.color = new Color(1f, 1f, 1f, fadeoutTimer / fadeoutTime);
 			return;
 		}
 		if (fadeinTimer > 0f)
 		{
 			fadeinTimer -= Time.deltaTime;
-			uiimage.color = new Color(1f, 1f, 1f, 1f - (fadeinTimer / fadeinTime));
+			uiText.color = new Color(1f, 1f, 1f, 1f - (fadeinTimer / fadeinTime));
 			return;
 		}
 
@@ -151,7 +151,7 @@ public class UtilTextAnimation : MonoBehaviour
 			float.TryParse(parse[2], out g);
 			float.TryParse(parse[3], out b);
 			float.TryParse(parse[4], out a);
-			uiimage.color = new Color(r, g, b, a);
+			uiText.color = new Color(r, g, b, a);
 		}
 
 		if (parse[0] == "move")
@@ -236,7 +236,7 @@ public class UtilTextAnimation : MonoBehaviour
 		if (parse[0] == "text")
 		{
 			//文字列を変更する
-			uiimage.text = parse[1];
+			uiText.text = parse[1];
 		}
 
 		if (parse[0] == "interval")
