@@ -15,9 +15,6 @@ public class CharaPopupView : MonoBehaviour, IRecieverMessage  {
 	private Text uiText_Detail;
 	private Text uiText_Param;
 
-	public CharaPopupView() {
-	}
-
 	public void OnRecieve(string callFuncName, GameObject sender, string param) {
 
 		Debug.Log("OnRecieve :" + callFuncName);

@@ -24,7 +24,6 @@ public class DamageDispNum : MonoBehaviour {
         ay = 0.9f;
         lifetimer = 2;
         uitext = GetComponent<Text>();
-        Color col = uitext.color;
     }
 	
 

@@ -25,7 +25,7 @@ public class LoadingView : MonoBehaviour {
 		//ダウンロード表示更新
 		Text_Mes.text = SylaRiaFramework.App.GetLang("download_annotation");
 		for (int i = 0; i < Img_Heart.Length; i++) {
-			if (i <= (int)(ZipDownloader.instance.progress * (float)Img_Heart.Length)) {
+			if (i <= (int)(ZipDownloader.instance.progress * Img_Heart.Length)) {
 				Img_Heart[i].enabled = true;
 			} else {
 				Img_Heart[i].enabled = false;

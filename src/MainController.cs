@@ -231,12 +231,10 @@ public class MainController : MonoBehaviour, IRecieverMessage
     void Start()
     {
         View = new Dictionary<string, GameObject>();
-        int i = 0;
         foreach (Transform childT in this.transform)
         {
             View.Add(childT.gameObject.name, childT.gameObject);
             childT.gameObject.SetActive(false);
-            i++;
         }
         View["MainView"].SetActive(true);
         Img_Enemy = transform.FindDeep("Img_Enemy");

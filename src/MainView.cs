@@ -44,8 +44,8 @@ public class MainView : MonoBehaviour, IRecieverMessage {
 
 	void Start() {
 		//画像取得
-		Img_Enemy = (GameObject)transform.FindDeep("Img_Enemy");
-		Bt_Bg = (GameObject)transform.FindDeep("Bt_Bg");
+		Img_Enemy = transform.FindDeep("Img_Enemy");
+		Bt_Bg = transform.FindDeep("Bt_Bg");
 		UtilAnimation[] anims = Img_Enemy.GetComponents<UtilAnimation>();
 		
 		Img_Enemy_Anim = new Dictionary<string, UtilAnimation>();

@@ -54,7 +54,6 @@ public partial class StartController : MonoBehaviour
 				}));
 
 				string filename = "in_game_const.txt";
-				filename = "in_game_const.txt";
 				using (WWW www = new WWW (Server.APP_ROOT + "/" + filename)) {
 						yield return www;
 						if (www.error != null) {
@@ -179,7 +178,7 @@ public partial class StartController : MonoBehaviour
 		}
 
 		//	ステータスの更新
-		App.touchPower = Calc.GetTapDamage ((long)App.charaNum [0]);
+		App.touchPower = Calc.GetTapDamage (App.charaNum [0]);
 		App.itemNum = new int[App.item.Length];
 		for (int i = 0; i < App.item.Length; i++) {
 			int num = 0;

@@ -25,7 +25,7 @@ public class TitleController:MonoBehaviour,IRecieverMessage
 
 		public void OnRecieve (string callFuncName, GameObject sender, string param)
 		{
-				Debug.Log (string.Format ("callFuncName:" + callFuncName + ", sender:" + sender + ", param:" + param + ""));
+				Debug.Log ("callFuncName:" + callFuncName + ", sender:" + sender + ", param:" + param);
 				if (this.status == TitleController.TITLE_STATUS.TITLE) {
 						if (sender.name == "Bt_Bg") {
 								this.status = TitleController.TITLE_STATUS.NONE;

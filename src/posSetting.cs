@@ -39,7 +39,6 @@ public class posSetting : MonoBehaviour {
             return;
         }
 
-        Vector3 targetPos = obj.transform.position;     //もとのオブジェクトの座標
         Vector3 setPos = transform.position;            //自分の移動先
 
         //自分の座標を操作(遷移先への反映)
