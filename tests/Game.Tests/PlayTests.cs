@@ -8,8 +8,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-//One test a job, driven as the host drives the game: its scenes, frames and taps.
-public class JobTests : GameTest
+//The game played as the host drives it: its scenes, frames and taps.
+public class PlayTests : GameTest
 {
 	static readonly string NL = Environment.NewLine;
 
