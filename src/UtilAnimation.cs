@@ -119,12 +119,12 @@ public class UtilAnimation : MonoBehaviour {
 			}  
 			
 			if (parse [0] == "change") {
-				UtilAnimation[] uin = GetComponents<UtilAnimation> ();
-				for (int i = 0; i < uin.Length; i++) {
-					if (uin [i].animName == parse [1]) {
-						uin [i].isAnimating = true;
+				UtilAnimation[] anims = GetComponents<UtilAnimation> ();
+				for (int i = 0; i < anims.Length; i++) {
+					if (anims [i].animName == parse [1]) {
+						anims [i].isAnimating = true;
 					} else {
-						uin [i].isAnimating = false;
+						anims [i].isAnimating = false;
 					}
 				}
 			} else {
